@@ -1,0 +1,14 @@
+namespace OKPlatform.Domain.Entity
+{
+    /// <summary>
+    /// A goods category of a store.
+    /// </summary>
+    public class StoreCategory
+    {
+        public int id { get; set; }
+        public string name { get; set; }
+        public int storeid { get; set; }
+        public int pid { get; set; }
+        public int sort { get; set; }
+    }
+}

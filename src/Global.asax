@@ -1,0 +1,1 @@
+<%@ Application Codebehind="Global.asax.cs" Inherits="OKPlatform.WebApiApplication" Language="C#" %>
