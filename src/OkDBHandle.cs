@@ -886,7 +886,7 @@ namespace OKPlatform
                                           new SqlParameter("@rebate",orderInfo.UserCouponId),
                                           new SqlParameter("@is_transfer",orderInfo.UserCouponId),
                                           };
-                res = DBHelper.ExecuteSPNoQuery(null, "UserInsert", paras);
+                res = DBHelper.ExecuteSPNoQuery(null, "OrderInsert", paras);
             }
             catch (Exception ex)
             {
@@ -947,7 +947,7 @@ namespace OKPlatform
                                           new SqlParameter("@Type",Type),
                                           new SqlParameter("@AddTime",AddTime),
                                           };
-                int ststus = DBHelper.ExecuteSPNoQuery(null, "UserInsert", paras);
+                int ststus = DBHelper.ExecuteSPNoQuery(null, "TempleMsgInsert", paras);
                 // Reads the row back only when the procedure reports at least one affected row.
                 if (ststus >= 1)
                 {

@@ -55,6 +55,7 @@ namespace OKPlatform.Controllers
         public void Delete(int id)
         {
             string sqlDelete = "delete from " + GlobalConfig.CategoryTb + " where id=" + id;
+            DBHelper.ExecuteNonQuery(null, sqlDelete);
         }
     }
 }

@@ -264,7 +264,7 @@ namespace OKPlatform.Controllers
                 if (coupons != null && coupons.Length>0)
                 {
                     resp.code = RespneCode.OK;
-                    resp.count = 1;
+                    resp.count = coupons.Length;
                     resp.data = coupons;
                     resp.msg = "get success";
                 }

@@ -28,7 +28,7 @@ namespace OKPlatform.Controllers
                 item.picname = dr["pic_name"].ToString();
                 items[i] = item;
             }
-            Navi navis = new Navi() { Navis = items,StoreId = 1};
+            Navi navis = new Navi() { Navis = items,StoreId = storeid};
 
             return JsonConvert.SerializeObject(navis);
         }
