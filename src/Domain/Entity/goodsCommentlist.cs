@@ -8,12 +8,10 @@ namespace OKPlatform.Domain.Entity
     /// </summary>
     public class goodsCommentlist
     {
-        public int count { get; set; }
         public goodsComment[] comments { get; set; }
 
         public goodsCommentlist(DataTable dt)
         {
-            count = dt.Rows.Count;
             comments = new goodsComment[dt.Rows.Count];
             for (int i = 0; i < dt.Rows.Count; i++)
             {
