@@ -12,7 +12,7 @@ namespace OKPlatform.Tests
     /// </summary>
     internal static class Api
     {
-        public const int OK = 0, ERROR = 1, NoData = 3, REQUEST_LIMIT = 5;
+        public const int OK = 0, ERROR = 1, NoData = 3, NOT_VALID_TOKEN = 4, REQUEST_LIMIT = 5;
 
         public static readonly HttpClient Client = new HttpClient { BaseAddress = new Uri("http://127.0.0.1:8080/") };
 

@@ -9,11 +9,11 @@ namespace OKPlatform.Tests
     /// </summary>
     public class UserOrderTests
     {
-        private static string Order(string goodsJson, string peisongType)
+        private static string Order(string goodsJson, string peisongType, string token = "token-alice")
         {
             return JsonSerializer.Serialize(new
             {
-                token = "token-alice", goodsJsonStr = goodsJson, linkMan = "Alice", mobile = "13800000001",
+                token, goodsJsonStr = goodsJson, linkMan = "Alice", mobile = "13800000001",
                 address = "Road 1", remark = "ring", peisongType
             });
         }
@@ -65,7 +65,7 @@ namespace OKPlatform.Tests
         }
 
         [Fact]
-        public async Task OrderCreateStoresTheOrderWithItsTotal()
+        public async Task OrderCreateStoresTheOrderWithItsTotalAndRefusesAnUnknownToken()
         {
             string goods = "[{\"goodsId\":1,\"number\":2},{\"goodsId\":3,\"number\":6}]";
             JsonElement answer = await Api.Post("api/order/create", Order(goods, "zt"));
@@ -75,6 +75,7 @@ namespace OKPlatform.Tests
             Assert.Equal(54m, order.GetProperty("TotalPrice").GetDecimal());
             Assert.Equal(16m, order.GetProperty("ExpressPrice").GetDecimal());
             Assert.Equal(1, order.GetProperty("IsOffline").GetInt32());
+            Assert.Equal(Api.NOT_VALID_TOKEN, Api.Code(await Api.Post("api/order/create", Order(goods, "kd", "nope"))));
         }
 
         [Fact]

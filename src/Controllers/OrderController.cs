@@ -25,6 +25,14 @@ namespace OKPlatform.Controllers
 
             string token = orderinfo.token;
             WxUser wxuser = dboper.GetUserEByToken(orderinfo.token);
+            if (wxuser == null)
+            {
+                resp.code = RespneCode.NOT_VALID_TOKEN;
+                resp.count = 0;
+                resp.data = null;
+                resp.msg = "Not valid token";
+                return JsonConvert.SerializeObject(resp);
+            }
             //生成订单
             Order order = new Order();//订单对象
             order.StoreId = wxuser.StoreId;
