@@ -114,6 +114,7 @@ namespace OKPlatform.Tests
             Assert.Equal(new[] { 3 }, Api.Ids(navi.GetProperty("Navis")));
             JsonElement item = JsonDocument.Parse(await Api.Client.GetStringAsync("api/Navi/2")).RootElement;
             Assert.Equal("Cart", item.GetProperty("name").GetString());
+            Assert.Equal(System.Net.HttpStatusCode.NotFound, (await Api.Client.GetAsync("api/Navi/99")).StatusCode);
         }
     }
 }

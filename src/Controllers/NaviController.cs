@@ -1,6 +1,7 @@
 using OKPlatform.Domain.Entity;
 using System;
 using System.Linq;
+using System.Net;
 using System.Net.Http;
 using System.Web;
 using System.Web.Http;
@@ -40,6 +41,10 @@ namespace OKPlatform.Controllers
         {
             string sqlSearch = "select * from " + GlobalConfig.NaviTb + " where id=" + id;
             DataTable dtNavi = DBHelper.GetDataTable(null, sqlSearch);
+            if (dtNavi.Rows.Count == 0)
+            {
+                throw new HttpResponseException(HttpStatusCode.NotFound);
+            }
             Navitem item = new Navitem();
             item.id = Convert.ToInt32(dtNavi.Rows[0]["id"]);
             item.name = dtNavi.Rows[0]["name"].ToString();
