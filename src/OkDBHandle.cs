@@ -577,11 +577,11 @@ namespace OKPlatform
                 string strIds = "";
                 Dictionary<int, int> goodsIds = new Dictionary<int, int>();
                 // Builds an id list for the IN clause and an id-to-quantity map. A repeated goods
-                // id makes Add throw, so the catch returns zeros. A null array also returns zeros.
+                // id adds its number to the same entry. A null array returns zeros.
                 foreach (var item in goodsJsonStrings)
                 {
                     strIds = strIds + item.goodsId + ",";
-                    goodsIds.Add(item.goodsId, item.number);
+                    goodsIds[item.goodsId] = (goodsIds.ContainsKey(item.goodsId) ? goodsIds[item.goodsId] : 0) + item.number;
                 }
                 // Drops the trailing comma, so "3,5," becomes "3,5". With no items the list stays
                 // empty, the SQL "in ()" fails, and the result is zeros.

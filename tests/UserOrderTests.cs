@@ -75,6 +75,8 @@ namespace OKPlatform.Tests
             Assert.Equal(54m, order.GetProperty("TotalPrice").GetDecimal());
             Assert.Equal(16m, order.GetProperty("ExpressPrice").GetDecimal());
             Assert.Equal(1, order.GetProperty("IsOffline").GetInt32());
+            JsonElement twice = (await Api.Post("api/order/create", Order("[{\"goodsId\":3,\"number\":3},{\"goodsId\":3,\"number\":3}]", "kd"))).GetProperty("data");
+            Assert.Equal(24m, twice.GetProperty("TotalPrice").GetDecimal());
             Assert.Equal(Api.NOT_VALID_TOKEN, Api.Code(await Api.Post("api/order/create", Order(goods, "kd", "nope"))));
         }
 
