@@ -652,15 +652,15 @@ namespace OKPlatform
                     }
                     else if (freightRu.extype == 3)
                     {
-                        // Same pattern as weight. Volume below the first volume gives a negative
-                        // step count and so lowers the price.
+                        // Same pattern as weight.
                         addWe = (vloume - freightRu.firstvolume) / freightRu.addvolume;
                     }
                     {
                         // Applies to every extype. For type 0, or any other value, addWe stays 0,
                         // so the price is just firstprice. Example: first price 10, 2 steps at 3
-                        // each gives 16.
-                        price = freightRu.firstprice + addWe * freightRu.addprice;
+                        // each gives 16. A weight, count or volume under the first one counts no
+                        // steps, so the price never drops below firstprice.
+                        price = freightRu.firstprice + Math.Max(addWe, 0) * freightRu.addprice;
                     }
                 }
 

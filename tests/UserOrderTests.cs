@@ -56,6 +56,7 @@ namespace OKPlatform.Tests
         [InlineData(2, 1, 11)]
         [InlineData(3, 6, 6)]
         [InlineData(4, 1, 10)]
+        [InlineData(6, 1, 5)]
         public async Task ExpressPriceFollowsTheGoodsPostageRule(int goodsId, int number, decimal express)
         {
             string goods = "[{\"goodsId\":" + goodsId + ",\"number\":" + number + "}]";

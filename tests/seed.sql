@@ -19,7 +19,8 @@ INSERT INTO okmall_goods (id, store_id, cat_id, name, price, attr, hot_cakes, fr
     (2, 1, 1, 'Melon', 20, '[]', 0, 2, 5, 0),
     (3, 1, 1, 'Plum', 3, '[]', 1, 3, 0, 0),
     (4, 1, 2, 'Kite', 8, '[]', 0, 4, 0, 2),
-    (5, 2, 6, 'Other', 1, '[]', 1, 1, 0, 0);
+    (5, 2, 6, 'Other', 1, '[]', 1, 1, 0, 0),
+    (6, 1, 2, 'Feather', 2, '[]', 0, 2, 0.5, 0);
 INSERT INTO okmall_goods_pic (id, goods_id, pic_url) VALUES (1, 1, '/pic/g1a.png'), (2, 1, '/pic/g1b.png');
 INSERT INTO okmall_goods_comment (id, goods_id, user_id, score, content) VALUES
     (1, 1, 1, 5, 'Fresh'), (2, 1, 2, 4, 'Good');
