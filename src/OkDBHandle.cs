@@ -624,8 +624,8 @@ namespace OKPlatform
         /// <returns></returns>
         public decimal GetExPrice(int FreightId, decimal weight,int amount,decimal vloume)
         {
-            // Returns 0 when the freight rule is missing or the calculation throws, for example on
-            // division by a zero step.
+            // Returns 0 when the freight rule is missing or the calculation throws. A zero step
+            // counts no steps, so the price is the first price.
             decimal price = 0;
             try
             {
@@ -636,21 +636,21 @@ namespace OKPlatform
                     GoodFreight freightRu = new GoodFreight(dt.Rows[0]);
                     //0-平邮 1-计重 2-计件 3-计体积
                     decimal addWe = 0;
-                    if (freightRu.extype == 1)
+                    if (freightRu.extype == 1 && freightRu.addweight != 0)
                     {
                         // Counts weight steps over the first weight. For example, weight 5, first
                         // 1 and step 2 gives (5-1)/2 = 2. Decimal division keeps fractions, so 4/3
                         // gives 1.33… and is not rounded up.
                         addWe = (weight - freightRu.firstweight) / freightRu.addweight;
                     }
-                    else if (freightRu.extype == 2)
+                    else if (freightRu.extype == 2 && freightRu.addnum != 0)
                     {
                         // Operands are ints, so this divides as integers and truncates. For
                         // example, 6 items with a step of 2 gives (6-1)/2 = 2. Quantity 0 gives
                         // -1/n, which is 0 for n > 1.
                         addWe = (amount - 1) / freightRu.addnum;
                     }
-                    else if (freightRu.extype == 3)
+                    else if (freightRu.extype == 3 && freightRu.addvolume != 0)
                     {
                         // Same pattern as weight.
                         addWe = (vloume - freightRu.firstvolume) / freightRu.addvolume;
