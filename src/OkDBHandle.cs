@@ -860,7 +860,8 @@ namespace OKPlatform
             int res = -1;
             try
             {
-                // Several later parameters are all filled from UserCouponId.
+                // The order has no integral, version, recycle or rebate of its own, so they start
+                // at 0; (object) keeps each 0 a value rather than a SqlDbType.
                 SqlParameter[] paras ={ 
                                           new SqlParameter("@store_id",orderInfo.StoreId),
                                           new SqlParameter("@user_id",orderInfo.UserId),
@@ -879,12 +880,12 @@ namespace OKPlatform
                                           new SqlParameter("@is_offline",orderInfo.IsOffline),
                                           new SqlParameter("@discount",orderInfo.Discount),
                                           new SqlParameter("@user_coupon_id",orderInfo.UserCouponId),
-                                          new SqlParameter("@integral",orderInfo.UserCouponId),
-                                          new SqlParameter("@give_integral",orderInfo.UserCouponId),
-                                          new SqlParameter("@version",orderInfo.UserCouponId),
-                                          new SqlParameter("@is_recycle",orderInfo.UserCouponId),
-                                          new SqlParameter("@rebate",orderInfo.UserCouponId),
-                                          new SqlParameter("@is_transfer",orderInfo.UserCouponId),
+                                          new SqlParameter("@integral",(object)0),
+                                          new SqlParameter("@give_integral",(object)0),
+                                          new SqlParameter("@version",(object)0),
+                                          new SqlParameter("@is_recycle",(object)0),
+                                          new SqlParameter("@rebate",(object)0),
+                                          new SqlParameter("@is_transfer",orderInfo.IsTransfer),
                                           };
                 res = DBHelper.ExecuteSPNoQuery(null, "OrderInsert", paras);
             }
