@@ -620,9 +620,9 @@ namespace OKPlatform
         /// <param name="FreightId"></param>
         /// <param name="weight"></param>
         /// <param name="amount"></param>
-        /// <param name="vloume"></param>
+        /// <param name="volume"></param>
         /// <returns></returns>
-        public decimal GetExPrice(int FreightId, decimal weight,int amount,decimal vloume)
+        public decimal GetExPrice(int FreightId, decimal weight,int amount,decimal volume)
         {
             // Returns 0 when the freight rule is missing or the calculation throws. A zero step
             // counts no steps, so the price is the first price.
@@ -653,7 +653,7 @@ namespace OKPlatform
                     else if (freightRu.extype == 3 && freightRu.addvolume != 0)
                     {
                         // Same pattern as weight.
-                        addWe = (vloume - freightRu.firstvolume) / freightRu.addvolume;
+                        addWe = (volume - freightRu.firstvolume) / freightRu.addvolume;
                     }
                     {
                         // Applies to every extype. For type 0, or any other value, addWe stays 0,
@@ -743,25 +743,25 @@ namespace OKPlatform
         /// 领取优惠券
         /// </summary>
         /// <returns></returns>
-        public int FetchCoupons(int ID,string toekn)
+        public int FetchCoupons(int ID,string token)
         {
             // Not wrapped in try/catch, so database errors reach the caller.
             int status = 0;
             SqlParameter[] paras ={ 
                                           new SqlParameter("@ID",ID),
-                                          new SqlParameter("@Token",toekn),
+                                          new SqlParameter("@Token",token),
                                           };
             status = DBHelper.ExecuteSPNoQuery(null, "UserCouponInsertByToken", paras);
 
             return status;
         }
-        public StoreCoupon[] GetUserCoupons(string toekn, int Status)
+        public StoreCoupon[] GetUserCoupons(string token, int Status)
         {
             StoreCoupon[] cp = null;
             try
             {
                 SqlParameter[] paras ={ 
-                                          new SqlParameter("@Token",toekn),
+                                          new SqlParameter("@Token",token),
                                           new SqlParameter("@Status",Status),
                                           };
                 DataTable dt = DBHelper.ExecuteSP(null, GlobalConfig.CouponTb, "UserCouponGetByToken", paras).Tables[0];
@@ -785,7 +785,7 @@ namespace OKPlatform
 
         public Address[] GetUserAddress(string Token, int Type)
         {
-            Address[] cp = null;
+            Address[] addresses = null;
             try
             {
                 SqlParameter[] paras ={ 
@@ -795,18 +795,18 @@ namespace OKPlatform
                 DataTable dt = DBHelper.ExecuteSP(null, GlobalConfig.AddressTb, "GetUserAddress", paras).Tables[0];
                 if (dt != null && dt.Rows.Count > 0)
                 {
-                    cp = new Address[dt.Rows.Count];
+                    addresses = new Address[dt.Rows.Count];
                     for (int i = 0; i < dt.Rows.Count; i++)
                     {
-                        Address newCp = new Address(dt.Rows[i]);
-                        cp[i] = newCp;
+                        Address address = new Address(dt.Rows[i]);
+                        addresses[i] = address;
                     }
                 }
             }
             catch (Exception ex)
             {
             }
-            return cp;
+            return addresses;
         }
 
         #endregion
@@ -817,7 +817,7 @@ namespace OKPlatform
         /// <returns></returns>
         public int DeleteUserAddress(int ID,string Token)
         {
-            int cp = -1;
+            int status = -1;
             try
             {
                 if (!string.IsNullOrEmpty(Token))
@@ -826,13 +826,13 @@ namespace OKPlatform
                                           new SqlParameter("@ID",ID),
                                           new SqlParameter("@Token",Token),
                                           };
-                    cp = DBHelper.ExecuteSPNoQuery(null, "DeleteUserAddress", paras);
+                    status = DBHelper.ExecuteSPNoQuery(null, "DeleteUserAddress", paras);
                 }
             }
             catch (Exception ex)
             {
             }
-            return cp;
+            return status;
         }
         /// <summary>
         /// 新增收货地址
@@ -842,17 +842,17 @@ namespace OKPlatform
         /// <returns></returns>
         public int InsertUserAddress(OKPlatform.Domain.Entity.Address address, string Token)
         {
-            int cp = -1;
+            int status = -1;
             try
             {
                 // Sends two null parameter slots. The address and token are not passed.
                 SqlParameter[] paras = new SqlParameter[2];
-                cp = DBHelper.ExecuteSPNoQuery(null, "InsertUserAddress", paras);
+                status = DBHelper.ExecuteSPNoQuery(null, "InsertUserAddress", paras);
             }
             catch (Exception ex)
             {
             }
-            return cp;
+            return status;
         }
         #region 订单部分
         public int CreatOrder(Order orderInfo)
@@ -948,9 +948,9 @@ namespace OKPlatform
                                           new SqlParameter("@Type",Type),
                                           new SqlParameter("@AddTime",AddTime),
                                           };
-                int ststus = DBHelper.ExecuteSPNoQuery(null, "TempleMsgInsert", paras);
+                int status = DBHelper.ExecuteSPNoQuery(null, "TempleMsgInsert", paras);
                 // Reads the row back only when the procedure reports at least one affected row.
-                if (ststus >= 1)
+                if (status >= 1)
                 {
                     // Form id plus add time is used to find the row just written. The first match
                     // wins.

@@ -20,13 +20,13 @@ namespace OKPlatform.Controllers
             string apiResult = string.Empty;
             OKResponse resp = new OKResponse();
             OkDBHandle dboper = new OkDBHandle();
-            DataTable dtCatgory = dboper.GetCategoryList(storeid);
-            if (dtCatgory != null && dtCatgory.Rows.Count > 0)
+            DataTable dtCategory = dboper.GetCategoryList(storeid);
+            if (dtCategory != null && dtCategory.Rows.Count > 0)
             {
-                StoreCategory[] cats = new StoreCategory[dtCatgory.Rows.Count];
-                for (int i = 0; i < dtCatgory.Rows.Count; i++)
+                StoreCategory[] cats = new StoreCategory[dtCategory.Rows.Count];
+                for (int i = 0; i < dtCategory.Rows.Count; i++)
                 {
-                    DataRow dr = dtCatgory.Rows[i];
+                    DataRow dr = dtCategory.Rows[i];
                     StoreCategory cat = new StoreCategory();
                     cat.id = Convert.ToInt32(dr["id"]);
                     cat.name = dr["name"].ToString();

@@ -119,11 +119,11 @@ namespace OKPlatform.Controllers
             Address[] addresses = dboper.GetUserAddress(token,1);
             if (addresses != null && addresses.Length>0)
             {
-                reAddress retAdress = new reAddress(addresses[0]);
+                reAddress retAddress = new reAddress(addresses[0]);
                 
                 resp.code = RespneCode.OK;
                 resp.count = 1;
-                resp.data = retAdress;
+                resp.data = retAddress;
                 resp.msg = "get address success";
             }
             else
