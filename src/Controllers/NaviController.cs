@@ -15,7 +15,7 @@ namespace OKPlatform.Controllers
         // GET: api/Navi
         [Route("api/Navi")]
         [HttpGet]
-        public string GetNvis(int storeid)
+        public string GetNavis(int storeid)
         {
             string sqlSearch = "select * from " + GlobalConfig.NaviTb + " where store_id=" + storeid;
             DataTable dtNavis = DBHelper.GetDataTable(null,sqlSearch);

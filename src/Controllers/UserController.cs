@@ -111,7 +111,7 @@ namespace OKPlatform.Controllers
 
         [Route("api/user/shopaddress/default")]
         [HttpGet]
-        public string GetUserAddDefult(string token)
+        public string GetUserDefaultAddress(string token)
         {
             string apiResult = string.Empty;
             OKResponse resp = new OKResponse();
