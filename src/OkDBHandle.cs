@@ -451,7 +451,7 @@ namespace OKPlatform
                     gds = new goods[dt.Rows.Count];
                     for (int i = 0; i < dt.Rows.Count; i++)
                     {
-                        goods gdInfo = new OKPlatform.Domain.Entity.goods(dt.Rows[i]);
+                        goods gdInfo = new goods(dt.Rows[i]);
                         gds[i] = gdInfo;
                     }
                 }
@@ -466,7 +466,7 @@ namespace OKPlatform
                         gds = new goods[dt.Rows.Count];
                         for (int i = 0; i < dt.Rows.Count; i++)
                         {
-                            goods gdInfo =new Domain.Entity.goods(dt.Rows[i]);
+                            goods gdInfo = new goods(dt.Rows[i]);
                             gds[i] = gdInfo;
                         }
                     }
@@ -521,7 +521,7 @@ namespace OKPlatform
                     goods[] gds = new goods[dt.Rows.Count];
                     for (int i = 0; i < dt.Rows.Count; i++)
                     {
-                        goods gdInfo = new Domain.Entity.goods(dt.Rows[i]);
+                        goods gdInfo = new goods(dt.Rows[i]);
                         gds[i] = gdInfo;
                     }
                     gdList.goodsdata = gds;
@@ -550,7 +550,7 @@ namespace OKPlatform
                     goodsList = new goods[dt.Rows.Count];
                     for (int i = 0; i < dt.Rows.Count; i++)
                     {
-                        goods gdInfo = new Domain.Entity.goods(dt.Rows[i]);
+                        goods gdInfo = new goods(dt.Rows[i]);
                         goodsList[i] = gdInfo;
                     }
                 }
@@ -598,7 +598,7 @@ namespace OKPlatform
                     foreach (var item in goodslist.goodsdata)
                     {
                         // Line total is quantity times unit price, for example 3 x 12.50 = 37.50.
-                        decimal num =Convert.ToDecimal(goodsIds[item.id] * item.price);
+                        decimal num = goodsIds[item.id] * item.price;
                         res[0] += num;
                         // Shipping is worked out for each goods line separately and then summed,
                         // with no merging across items that share a freight rule.
@@ -655,13 +655,11 @@ namespace OKPlatform
                         // Same pattern as weight.
                         addWe = (volume - freightRu.firstvolume) / freightRu.addvolume;
                     }
-                    {
-                        // Applies to every extype. For type 0, or any other value, addWe stays 0,
-                        // so the price is just firstprice. Example: first price 10, 2 steps at 3
-                        // each gives 16. A weight, count or volume under the first one counts no
-                        // steps, so the price never drops below firstprice.
-                        price = freightRu.firstprice + Math.Max(addWe, 0) * freightRu.addprice;
-                    }
+                    // Applies to every extype. For type 0, or any other value, addWe stays 0,
+                    // so the price is just firstprice. Example: first price 10, 2 steps at 3
+                    // each gives 16. A weight, count or volume under the first one counts no
+                    // steps, so the price never drops below firstprice.
+                    price = freightRu.firstprice + Math.Max(addWe, 0) * freightRu.addprice;
                 }
 
             }
@@ -698,9 +696,8 @@ namespace OKPlatform
             StoreCoupon[] cp = null;
             try
             {
-                DataTable dt = null;
                 string strsql = "select * from " + GlobalConfig.CouponTb + " where store_id=" + storeid.ToString() + " and is_delete=0 ";
-                dt = DBHelper.GetDataTable(null, strsql);
+                DataTable dt = DBHelper.GetDataTable(null, strsql);
                 if (dt != null && dt.Rows.Count > 0)
                 {
                     cp = new StoreCoupon[dt.Rows.Count];
@@ -726,9 +723,8 @@ namespace OKPlatform
             StoreCoupon cp = null;
             try
             {
-                DataTable dt = null;
                 string strsql = "select * from " + GlobalConfig.CouponTb + " where id=" + ID.ToString() + " and is_delete=0 ";
-                dt = DBHelper.GetDataTable(null, strsql);
+                DataTable dt = DBHelper.GetDataTable(null, strsql);
                 if (dt != null && dt.Rows.Count > 0)
                 {
                     cp = new StoreCoupon(dt.Rows[0]);
@@ -840,7 +836,7 @@ namespace OKPlatform
         /// <param name="address"></param>
         /// <param name="Token"></param>
         /// <returns></returns>
-        public int InsertUserAddress(OKPlatform.Domain.Entity.Address address, string Token)
+        public int InsertUserAddress(Address address, string Token)
         {
             int status = -1;
             try

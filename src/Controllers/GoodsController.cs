@@ -65,7 +65,7 @@ namespace OKPlatform.Controllers
                     name = attrInfo.goodsattrs[typeId].name,
                     goodsId = goodsId,
                     typeId = typeId,
-                    amount = (decimal)attrInfo.goodsattrs[typeId].amount
+                    amount = attrInfo.goodsattrs[typeId].amount
                 };
                 retGoodsPrice = JsonConvert.SerializeObject(_goodsPrice);
             }

@@ -23,7 +23,6 @@ namespace OKPlatform.Controllers
             OrderPostData orderinfo = JsonConvert.DeserializeObject<OrderPostData>(value.ToString());
             GoodsJsonString[] goodsinfo = JsonConvert.DeserializeObject<GoodsJsonString[]>(orderinfo.goodsJsonStr);
 
-            string token = orderinfo.token;
             WxUser wxuser = dboper.GetUserEByToken(orderinfo.token);
             if (wxuser == null)
             {
