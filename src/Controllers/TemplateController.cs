@@ -8,7 +8,8 @@ using System.Web.Http;
 namespace OKPlatform.Controllers
 {
     public class TemplateController : ApiController
-    {[Route("api/template-msg/wxa/formId")]
+    {
+        [Route("api/template-msg/wxa/formId")]
         [HttpPost]
         public string addTempleMsgFormid([FromBody]string value)
         {
