@@ -31,10 +31,10 @@ namespace OKPlatform.Tests
         public async Task BannerListAnswersTheStoresBannersAndNoDataForApp()
         {
             JsonElement index = await Api.Get("api/banner/list?Type=index&StoreId=1");
-            Assert.Equal(Api.OK, index.GetProperty("code").GetInt32());
+            Assert.Equal(Api.OK, Api.Code(index));
             Assert.Equal(new[] { 1, 2 }, Api.Ids(index.GetProperty("data")));
             JsonElement app = await Api.Get("api/banner/list?Type=app&StoreId=1");
-            Assert.Equal(Api.NoData, app.GetProperty("code").GetInt32());
+            Assert.Equal(Api.NoData, Api.Code(app));
         }
     }
 }
